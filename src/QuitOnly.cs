@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class QuitOnly : MonoBehaviour
+{
+    public virtual void Start() => StartCoroutine_Auto(ActivateQuit());
+
+    public virtual void Update()
+    {
+        if (QActive && Input.GetKey(KeyCode.Escape)) Application.Quit();
+    }
+
+    public virtual System.Collections.IEnumerator ActivateQuit()
+    {
+        // A three second wait before Escape can quit.
+        yield return new WaitForSeconds(3);
+        QActive = true;
+    }
+
+    private bool QActive;
+}
