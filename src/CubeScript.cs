@@ -81,9 +81,9 @@ public class CubeScript : MonoBehaviour {
 				}
 			}
 			
-			// Comparing eulerAngles.y against CurrentAngle + 90 fails when the target passes 360,
-			// since eulerAngles wraps to 0..360.
-			if (gameObject.transform.eulerAngles.y >= CurrentAngle + 90)
+			// Compared the short way round, since eulerAngles wraps to 0..360 and the fourth turn
+			// ends at 0, not 360.
+			if (Mathf.DeltaAngle(gameObject.transform.eulerAngles.y, CurrentAngle + 90) <= 0)
 			{
 				
 				RotateLeftTrigger = false;

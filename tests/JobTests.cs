@@ -52,9 +52,9 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void CubeQuarterTurns() {
+	public void FourQuarterTurnsComeBackToZero() {
 		Color baseColor = ColorOf("Cube1");
-		foreach (float angle in new[] { 90f, 180, 270 }) {
+		foreach (float angle in new[] { 90f, 180, 270, 0 }) {
 			Assert.Equal(new[] { "sound RotateAudio" }, Run("call Cube1 CubeScript Rotation 0", "step 20"));
 			Assert.Equal(angle, Find("Cube1").transform.eulerAngles.y);
 			Assert.Equal(baseColor, ColorOf("Cube1"));
