@@ -47,7 +47,7 @@ namespace UnityEngine {
 	public struct Quaternion {
 		Vector3 angles;
 		public Vector3 eulerAngles => angles;
-		public static Quaternion Euler(float x, float y, float z) => new Quaternion { angles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
+		public static Quaternion Euler(float x, float y, float z) => new Quaternion { angles = new Vector3(Mathf.Wrap(x), Mathf.Wrap(y), Mathf.Wrap(z)) };
 		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 		/// <summary>Moves each angle at most maxDegreesDelta toward the target, the short way round.</summary>
 		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
@@ -55,7 +55,6 @@ namespace UnityEngine {
 			float Turn(float a, float b) => a + Math.Clamp(Mathf.DeltaAngle(a, b), -maxDegreesDelta, maxDegreesDelta);
 			return Euler(Turn(f.x, t.x), Turn(f.y, t.y), Turn(f.z, t.z));
 		}
-		static float Wrap(float angle) => (angle % 360 + 360) % 360;
 	}
 
 	public static class Mathf {
@@ -63,9 +62,10 @@ namespace UnityEngine {
 			Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		/// <summary>The shortest difference between two angles, in -180..180.</summary>
 		public static float DeltaAngle(float current, float target) {
-			float d = ((target - current) % 360 + 360) % 360;
+			float d = Wrap(target - current);
 			return d > 180 ? d - 360 : d;
 		}
+		internal static float Wrap(float angle) => (angle % 360 + 360) % 360;
 	}
 
 	public static class Time {
@@ -74,7 +74,7 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static bool GetKey(KeyCode key) => Engine.Keys.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => Engine.Keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => GetKey(key);
 	}
 
 	public struct Rect {
