@@ -100,9 +100,9 @@ public class CubeScript : MonoBehaviour {
 			
 			gameObject.transform.rotation = Quaternion.RotateTowards(gameObject.transform.rotation, Quaternion.Euler(RotateAngle), 7);
 			
-			// Exact float equality; the rotation snaps to the target only when the reported angle
-			// matches precisely.
-			if (gameObject.transform.eulerAngles.y == RotateAngle.y)
+			// Exact equality, compared the short way round since eulerAngles wraps to 0..360; the
+			// rotation snaps to the target only when the reported angle matches precisely.
+			if (Mathf.DeltaAngle(gameObject.transform.eulerAngles.y, RotateAngle.y) == 0)
 			{
 				
 				gameObject.transform.localRotation = Quaternion.Euler(RotateAngle);

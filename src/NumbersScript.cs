@@ -84,7 +84,7 @@ public class NumbersScript : MonoBehaviour
         }
 
         // Numbers behind are only restyled when they exist; nn0 is the lowest label.
-        if (CurrentHitL > 1)
+        if (CurrentHitL > 0)
         {
             P1Number.transform.localScale = Vector3.Lerp(new Vector3(0.017f, 0.017f, 0.017f),
                 new Vector3(0.01f, 0.01f, 0.01f), 0.9f + MoveQ);
@@ -94,7 +94,7 @@ public class NumbersScript : MonoBehaviour
             P1Number.renderer.material.color = p1Color;
         }
 
-        if (CurrentHitL > 2)
+        if (CurrentHitL > 1)
         {
             P2Number.transform.localScale = Vector3.Lerp(new Vector3(0.01f, 0.01f, 0.01f),
                 new Vector3(0.0052f, 0.0052f, 0.0052f), 0.9f + MoveQ);
@@ -104,7 +104,7 @@ public class NumbersScript : MonoBehaviour
             P2Number.renderer.material.color = p2Color;
         }
 
-        if (CurrentHitL <= 3) return;
+        if (CurrentHitL <= 2) return;
         P3Number.transform.localScale = Vector3.Lerp(new Vector3(0.0052f, 0.0052f, 0.0052f),
             new Vector3(0.005f, 0.005f, 0.005f), 0.9f + MoveQ);
         alph = Mathf.MoveTowards(0.2f, 0.1f, 0.1f);

@@ -68,6 +68,9 @@ public class JobTests {
 	public void CubeTurnsToAnAngle() {
 		Run("call Cube1 CubeScript RotateRight 0 180 0", "step 30");
 		Assert.Equal(180, Find("Cube1").transform.eulerAngles.y);
+		// A turn to 360 ends at 0, so a quarter turn after it is not held back.
+		Run("call Cube1 CubeScript RotateRight 0 360 0", "step 30", "call Cube1 CubeScript Rotation 0", "step 20");
+		Assert.Equal(90, Find("Cube1").transform.eulerAngles.y);
 	}
 
 	[Fact]
@@ -120,8 +123,12 @@ public class JobTests {
 		Assert.Equal(-1, Find("NumbersTrail").transform.position.x, 0.001f);
 		Assert.Equal("4", Find("nn4").GetComponent<TextMesh>().text);
 		Assert.Equal(Find("nn3").transform.position.x + 1, Find("nn4").transform.position.x, 0.001f);
-		for (int hit = 2; hit <= 48; hit++)
+		// nn0 fades as it falls one, two and three behind.
+		Assert.Equal(0.6f, ColorOf("nn0").a);
+		for (int hit = 2; hit <= 48; hit++) {
 			Run($"call ScriptObject NumbersScript MoveNumber {hit} 0.2", "step 4");
+			if (hit <= 3) Assert.Equal(hit == 2 ? 0.2f : 0.1f, ColorOf("nn0").a, 0.001f);
+		}
 		Assert.Null(Find("nn44"));
 		Assert.NotNull(Find("nn45"));
 		Assert.NotNull(Find("nn3"));
