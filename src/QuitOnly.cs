@@ -1,11 +1,10 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class QuitOnly : MonoBehaviour
 {
-    public virtual void Start() => StartCoroutine_Auto(ActivateQuit());
+    public virtual void Start() => StartCoroutine(ActivateQuit());
 
     public virtual void Update()
     {

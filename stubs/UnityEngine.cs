@@ -9,8 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UnityScript.Lang { }
-
 namespace UnityEngine {
 
 	public enum KeyCode { A, Escape }
@@ -216,7 +214,6 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Component {
 		public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
-		public void StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 	}
 
 	/// <summary>The frame loop: the scene, the input held for the next step, and what OnGUI drew.</summary>
