@@ -11,21 +11,17 @@ public class NumbersScript : MonoBehaviour
         NumberTrail = GameObject.Find("NumbersTrail");
         Destination = GameObject.Find("NumbersTrail").transform.position.x - 1;
         Hit = false;
-        float alph = 1;
         var color0 = GameObject.Find("nn0").renderer.material.color;
-        color0.a = alph;
+        color0.a = 1;
         GameObject.Find("nn0").renderer.material.color = color0;
-        alph = 0.8f;
         var color1 = GameObject.Find("nn1").renderer.material.color;
-        color1.a = alph;
+        color1.a = 0.8f;
         GameObject.Find("nn1").renderer.material.color = color1;
-        alph = 0.4f;
         var color2 = GameObject.Find("nn2").renderer.material.color;
-        color2.a = alph;
+        color2.a = 0.4f;
         GameObject.Find("nn2").renderer.material.color = color2;
-        alph = 0.2f;
         var color3 = GameObject.Find("nn3").renderer.material.color;
-        color3.a = alph;
+        color3.a = 0.2f;
         GameObject.Find("nn3").renderer.material.color = color3;
     }
 
@@ -43,25 +39,22 @@ public class NumbersScript : MonoBehaviour
         CurrentNumber.transform.localScale = Vector3.Lerp(new Vector3(0.01f, 0.01f, 0.01f),
             new Vector3(0.017f, 0.017f, 0.017f), 0.9f + MoveQ);
         // MoveTowards from 0.6 toward 1 by 0.4 reaches 1, so the current number is fully opaque.
-        var alph = Mathf.MoveTowards(0.6f, 1, 0.4f);
         var currentColor = CurrentNumber.renderer.material.color;
-        currentColor.a = alph;
+        currentColor.a = Mathf.MoveTowards(0.6f, 1, 0.4f);
         CurrentNumber.renderer.material.color = currentColor;
         N1Number.transform.localScale = Vector3.Lerp(new Vector3(0.0094f, 0.0094f, 0.0094f),
             new Vector3(0.01f, 0.01f, 0.01f), 0.9f + MoveQ);
         // From number 50 onward the numbers ahead are hidden rather than faded in.
         if (CurrentHitL < 50)
         {
-            alph = Mathf.MoveTowards(0.2f, 0.6f, 0.4f);
             var n1Color = N1Number.renderer.material.color;
-            n1Color.a = alph;
+            n1Color.a = Mathf.MoveTowards(0.2f, 0.6f, 0.4f);
             N1Number.renderer.material.color = n1Color;
         }
         else
         {
-            alph = 0;
             var n1Color = N1Number.renderer.material.color;
-            n1Color.a = alph;
+            n1Color.a = 0;
             N1Number.renderer.material.color = n1Color;
         }
 
@@ -69,16 +62,14 @@ public class NumbersScript : MonoBehaviour
             new Vector3(0.0052f, 0.0052f, 0.0052f), 0.9f + MoveQ);
         if (CurrentHitL < 50)
         {
-            alph = Mathf.MoveTowards(0.1f, 0.2f, 0.1f);
             var n2Color = N2Number.renderer.material.color;
-            n2Color.a = alph;
+            n2Color.a = Mathf.MoveTowards(0.1f, 0.2f, 0.1f);
             N2Number.renderer.material.color = n2Color;
         }
         else
         {
-            alph = 0;
             var n2Color = N2Number.renderer.material.color;
-            n2Color.a = alph;
+            n2Color.a = 0;
             N2Number.renderer.material.color = n2Color;
         }
 
@@ -87,9 +78,8 @@ public class NumbersScript : MonoBehaviour
         {
             P1Number.transform.localScale = Vector3.Lerp(new Vector3(0.017f, 0.017f, 0.017f),
                 new Vector3(0.01f, 0.01f, 0.01f), 0.9f + MoveQ);
-            alph = Mathf.MoveTowards(1, 0.6f, 0.4f);
             var p1Color = P1Number.renderer.material.color;
-            p1Color.a = alph;
+            p1Color.a = Mathf.MoveTowards(1, 0.6f, 0.4f);
             P1Number.renderer.material.color = p1Color;
         }
 
@@ -97,18 +87,16 @@ public class NumbersScript : MonoBehaviour
         {
             P2Number.transform.localScale = Vector3.Lerp(new Vector3(0.01f, 0.01f, 0.01f),
                 new Vector3(0.0052f, 0.0052f, 0.0052f), 0.9f + MoveQ);
-            alph = Mathf.MoveTowards(0.6f, 0.2f, 0.4f);
             var p2Color = P2Number.renderer.material.color;
-            p2Color.a = alph;
+            p2Color.a = Mathf.MoveTowards(0.6f, 0.2f, 0.4f);
             P2Number.renderer.material.color = p2Color;
         }
 
         if (CurrentHitL <= 2) return;
         P3Number.transform.localScale = Vector3.Lerp(new Vector3(0.0052f, 0.0052f, 0.0052f),
             new Vector3(0.005f, 0.005f, 0.005f), 0.9f + MoveQ);
-        alph = Mathf.MoveTowards(0.2f, 0.1f, 0.1f);
         var p3Color = P3Number.renderer.material.color;
-        p3Color.a = alph;
+        p3Color.a = Mathf.MoveTowards(0.2f, 0.1f, 0.1f);
         P3Number.renderer.material.color = p3Color;
     }
 
@@ -140,13 +128,12 @@ public class NumbersScript : MonoBehaviour
                 N2Number.transform.position.z), N2Number.transform.rotation);
         number.name = "nn" + (CurrentHit + 3);
         number.transform.parent = NumberTrail.transform;
-        ((TextMesh) number.GetComponent(typeof(TextMesh))).text = (CurrentHit + 3).ToString();
+        number.GetComponent<TextMesh>().text = (CurrentHit + 3).ToString();
         // Numbers past 50 are spawned invisible.
         if (CurrentHit > 47)
         {
-            float alf = 0;
             var numberColor = number.renderer.material.color;
-            numberColor.a = alf;
+            numberColor.a = 0;
             number.renderer.material.color = numberColor;
         }
 
@@ -154,7 +141,7 @@ public class NumbersScript : MonoBehaviour
         if (CurrentHit > 4 && CurrentHit - 4 > 3)
             Destroy(GameObject.Find("nn" + (CurrentHit - 4)));
         Hit = true;
-        ((MainScript) GameObject.Find("ScriptObject").GetComponent(typeof(MainScript))).MoveDone = true;
+        GameObject.Find("ScriptObject").GetComponent<MainScript>().MoveDone = true;
     }
 
     /// <summary>
@@ -165,21 +152,17 @@ public class NumbersScript : MonoBehaviour
         NumberTrail = GameObject.Find("NumbersTrail");
         Destination = GameObject.Find("NumbersTrail").transform.position.x - 1;
         Hit = false;
-        float alph = 1;
         var color0 = GameObject.Find("nn0").renderer.material.color;
-        color0.a = alph;
+        color0.a = 1;
         GameObject.Find("nn0").renderer.material.color = color0;
-        alph = 0.8f;
         var color1 = GameObject.Find("nn1").renderer.material.color;
-        color1.a = alph;
+        color1.a = 0.8f;
         GameObject.Find("nn1").renderer.material.color = color1;
-        alph = 0.4f;
         var color2 = GameObject.Find("nn2").renderer.material.color;
-        color2.a = alph;
+        color2.a = 0.4f;
         GameObject.Find("nn2").renderer.material.color = color2;
-        alph = 0.2f;
         var color3 = GameObject.Find("nn3").renderer.material.color;
-        color3.a = alph;
+        color3.a = 0.2f;
         GameObject.Find("nn3").renderer.material.color = color3;
     }
 
