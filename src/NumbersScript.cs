@@ -105,7 +105,7 @@ public class NumbersScript : MonoBehaviour
 
     /// <summary>
     /// Spawns nn(CurrentHit+3) one unit past nn(CurrentHit+2), so that label must already exist.
-    /// Hitting 5 creates nn8 and removes nn1.
+    /// Hitting 8 creates nn11 and removes nn4.
     /// </summary>
     public virtual void MoveNumber(int CurrentHit, float HitT)
     {
