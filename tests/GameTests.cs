@@ -8,12 +8,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, each on a fresh load of the example's scene and driven by the
-/// example's own commands, with the branches that the jobs rest on.
+/// One test for each thing the game does, each on a fresh load of the example's scene and driven by
+/// the example's own commands, with the branches that it rests on.
 /// </summary>
-public class JobTests {
+public class GameTests {
 
-	public JobTests() => Example.Load();
+	public GameTests() => Example.Load();
 
 	/// <summary>Runs the commands and returns what they printed, a line each.</summary>
 	static string[] Run(params string[] commands) {
